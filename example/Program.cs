@@ -116,11 +116,15 @@ public class CornerScene {
 	{
 		int nGoalsBefore = Singleton<SaveData>.Get().m_currentGoals;
 		// The referee puts the ball on the corner when called; it rests there until the kick.
-		for (bool bKicked = false; !bKicked || BallAtCorner(); bKicked |= BallAtCorner())
+		while (!BallAtCorner())
 		{
 			LookFor(EngineLoop.FRAME_TIME, () => Referee.CORNERPOS);
 		}
-		m_ball.CalculateKickResult(out float fContactTime, out Vector3 contact, out Vector3 speed);
+		while (BallAtCorner())
+		{
+			LookFor(EngineLoop.FRAME_TIME, () => Referee.CORNERPOS);
+		}
+		m_ball.CalculateKickResult(out float fContactTime, out _, out _);
 		LookFor(fContactTime - 0.2f, () => m_ball.transform.position);
 		float fYaw = fAim*MathF.PI/180f;
 		Vector3 toGoal = GOAL_CENTRE - m_head.transform.position;

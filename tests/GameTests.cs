@@ -200,6 +200,9 @@ public class GameTests {
 			EngineLoop.RunFrame();
 			Assert.True(scene.m_player.GetBallPositionHeuristic(ball.transform.position) <= fBest);
 		}
+		// Landed, it rolls on the ground.
+		RunFor(0.5f);
+		Assert.Equal(Referee.CORNERPOS.y, ball.transform.position.y);
 	}
 
 	[Fact]
