@@ -31,6 +31,7 @@ public class ScaleAnimation : MonoBehaviour {
 	
 	public void StopAnimation() {
 		m_bAnimated = false;
+		m_fAnimationTime = 0f;
 		transform.localScale = m_originalScale;
 	}
 	

@@ -70,6 +70,14 @@ public class GameTests {
 		RunFor(0.55f);
 		Assert.False(animation.m_bAnimated);
 		Assert.Equal(2f, button.transform.localScale.x);
+
+		// Stopped by hand, a new animation gets the whole time limit again.
+		animation.Animate();
+		RunFor(0.3f);
+		animation.StopAnimation();
+		animation.Animate();
+		RunFor(0.3f);
+		Assert.True(animation.m_bAnimated);
 	}
 
 	[Fact]
