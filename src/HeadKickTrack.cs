@@ -3,7 +3,7 @@ using UnityEngine;
 public class HeadKickTrack : MonoBehaviour {
 	public const float KICK_TIME = 0.35f;
 	Vector3 m_accsTowardsGoal;
-	Quaternion m_fKickRotation;
+	Quaternion m_kickRotation;
 
 	Vector3 m_initForward;
 	bool m_bInKick;
@@ -22,12 +22,12 @@ public class HeadKickTrack : MonoBehaviour {
 	public void EndKick()
 	{
 		// Head turn between InitKick and EndKick.
-		m_fKickRotation = Quaternion.FromToRotation(m_initForward, transform.forward);
+		m_kickRotation = Quaternion.FromToRotation(m_initForward, transform.forward);
 		m_bInKick = false;
 	}
 	public Quaternion KickRotation()
 	{
-		return m_fKickRotation;
+		return m_kickRotation;
 				
 	}
 	
