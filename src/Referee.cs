@@ -31,13 +31,13 @@ public class Referee : MonoBehaviour, IEditorInitialized {
 	float m_stateTime;
 
 	// SHOT INFO
-	bool m_bHeadSHotInit;
+	bool m_bHeadShotInit;
 	float m_hitTime;
 	Vector3 m_posHit;
 
 	float m_fLastTimePlayedHeyHere;
 
-	float m_nKickRandomValue;
+	float m_fKickRandomValue;
 	bool m_bGoalDecided;
 
 	public void EditorInitialize()
@@ -50,7 +50,7 @@ public class Referee : MonoBehaviour, IEditorInitialized {
 	
 		m_state = e_states.WAITING;
 		m_stateTime = 0;
-		m_bHeadSHotInit = false;
+		m_bHeadShotInit = false;
 		m_bGoalDecided = false;
 		m_soccerBall.Initialize(new Player.CornerKick(0,Vector3.zero));
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -97,10 +97,10 @@ public class Referee : MonoBehaviour, IEditorInitialized {
 
 			Vector3 ballSpeed;
 			ballSpeed = new Vector3();
-			m_nKickRandomValue = Random.value;
+			m_fKickRandomValue = Random.value;
 			// The real kick is loaded only to precompute contact time, place and speed; the ball
 			// then rests until the taker kicks.
-			m_soccerBall.Initialize(m_player.GetCornerKick(Singleton<SaveData>.Get().m_currentGoals ,m_nKickRandomValue));
+			m_soccerBall.Initialize(m_player.GetCornerKick(Singleton<SaveData>.Get().m_currentGoals ,m_fKickRandomValue));
 
 			m_soccerBall.CalculateKickResult(out m_hitTime, out ballPos, out ballSpeed);
 			m_soccerBall.Initialize(new Player.CornerKick(0,Vector3.zero));
@@ -119,16 +119,16 @@ public class Referee : MonoBehaviour, IEditorInitialized {
 			m_state = e_states.SHOT;
 			m_stateTime = 0;
 			// Unchanged goal count and random value pick the kick that was precomputed.
-			m_soccerBall.Initialize(m_player.GetCornerKick(Singleton<SaveData>.Get().m_currentGoals, m_nKickRandomValue));
+			m_soccerBall.Initialize(m_player.GetCornerKick(Singleton<SaveData>.Get().m_currentGoals, m_fKickRandomValue));
 		}
 	}
 
 	void UpdateShot()
 	{
 		// Head tracking starts KICK_TIME before contact, once per shot.
-		if (m_stateTime >= (m_hitTime-HeadKickTrack.KICK_TIME) && !m_bHeadSHotInit)
+		if (m_stateTime >= (m_hitTime-HeadKickTrack.KICK_TIME) && !m_bHeadShotInit)
 		{
-			m_bHeadSHotInit = true;
+			m_bHeadShotInit = true;
 			m_headTrack.InitKick();
 		}
 
@@ -138,7 +138,7 @@ public class Referee : MonoBehaviour, IEditorInitialized {
 			m_soccerBall.HeadKick();
 			m_state = e_states.TO_GOAL;
 			m_stateTime = 0;
-			m_bHeadSHotInit = false;
+			m_bHeadShotInit = false;
 		}
 	}
 
