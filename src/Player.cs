@@ -44,7 +44,7 @@ public class Player : MonoBehaviour, IEditorInitialized {
 
 	Vector3 m_kickPosition;
 	float m_kickTime;
-	float m_startkickTime;
+	float m_startKickTime;
 	Vector3 m_ballDirection;
 
 	[HideInInspector]
@@ -90,7 +90,7 @@ public class Player : MonoBehaviour, IEditorInitialized {
 	{
 		m_kickPosition = kickPosition;
 		m_kickTime = Time.fixedTime + kickTime;
-		m_startkickTime = Time.fixedTime;
+		m_startKickTime = Time.fixedTime;
 		m_ballDirection = ballSpeed.normalized;
 
 		if (kickPosition.y - PLAYER_HEIGHT > 0)
@@ -104,7 +104,7 @@ public class Player : MonoBehaviour, IEditorInitialized {
 		else
 		{
 			float xSq = -2*9.8f*(kickPosition.y - PLAYER_HEIGHT);
-			float x = Mathf.Sqrt (0+xSq);
+			float x = Mathf.Sqrt (xSq);
 			m_fJumpSpeed = 0;
 			// No jump; this start lands after m_kickTime, where the jump step never runs.
 			m_startJumpTime = m_kickTime - (x-m_fJumpSpeed)/-9.8f;
@@ -124,7 +124,7 @@ public class Player : MonoBehaviour, IEditorInitialized {
 	
 	void FixedUpdate () {
 		// Run-up from 0.6 s after Initialize until contact, steering horizontally at up to 15.
-		if (Time.fixedTime < m_kickTime && Time.fixedTime > m_startkickTime+0.6f)
+		if (Time.fixedTime < m_kickTime && Time.fixedTime > m_startKickTime+0.6f)
 		{
 			Vector3 desiredSpeed = (m_kickPosition - transform.position)/(m_kickTime-Time.fixedTime);
 			
@@ -181,9 +181,9 @@ public class Player : MonoBehaviour, IEditorInitialized {
 		// on crossing.
 		if (transform.position.y != PLAYER_EYES_HEIGHT)
 		{
-			float fHeightAnt = transform.position.y;
+			float fPreviousHeight = transform.position.y;
 			m_fJumpSpeed += -9.8f*Time.fixedDeltaTime;
-			if (fHeightAnt <= PLAYER_EYES_HEIGHT)
+			if (fPreviousHeight <= PLAYER_EYES_HEIGHT)
 			{
 				if (m_fJumpSpeed < 0)
 				{
@@ -192,7 +192,7 @@ public class Player : MonoBehaviour, IEditorInitialized {
 				m_fJumpSpeed += 12.8f*Time.fixedDeltaTime;
 			}
 			transform.position += Vector3.up*m_fJumpSpeed*Time.fixedDeltaTime;
-			if (fHeightAnt >= PLAYER_EYES_HEIGHT)
+			if (fPreviousHeight >= PLAYER_EYES_HEIGHT)
 			{
 				if (transform.position.y <= PLAYER_EYES_HEIGHT)
 				{
@@ -216,7 +216,7 @@ public class Player : MonoBehaviour, IEditorInitialized {
 		float yF = 0;
 		float zF = 0;
 
-		Vector3 relation = ballPosition - new Vector3(0, 0, 11.42f);
+		Vector3 relation = ballPosition - new Vector3(0, 0, Referee.GOAL_Z);
 
 		// Sideways offset less 5.54 per 15 of depth from the goal line: x 4 at depth 15 gives
 		// -1.54.
