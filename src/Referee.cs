@@ -93,10 +93,7 @@ public class Referee : MonoBehaviour, IEditorInitialized {
 		{
 			// START CORNER KICK
 			Vector3 ballPos;
-			ballPos = new Vector3();
-
 			Vector3 ballSpeed;
-			ballSpeed = new Vector3();
 			m_fKickRandomValue = Random.value;
 			// The real kick is loaded only to precompute contact time, place and speed; the ball
 			// then rests until the taker kicks.
